@@ -78,9 +78,9 @@ public class RitualController : SingletonComponent<RitualController>
 
         performingRitual = false;
         currentInStage++;
-        // When the last step of a stage is completed, play moves to the next stage and its index
-        // resets to 0.
-        if (currentInStage >= GetCurrentStage().Count && ritualStage <= Stages.Count - 1)
+        // When the last step of a stage is completed, play moves to the next stage, where there is
+        // one, and its index resets to 0. After the final step, play stays on the last stage.
+        if (currentInStage >= GetCurrentStage().Count && ritualStage < Stages.Count - 1)
         {
             ritualStage++;
             currentInStage = 0;
