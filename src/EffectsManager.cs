@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class EffectsManager : SingletonComponent<EffectsManager>
+{
+    public AudioSource goodSound, CuriousSound;
+}

@@ -1,0 +1,11 @@
+using UnityEngine;
+
+public class GhostController : SingletonComponent<GhostController>
+{
+    public int power;
+
+    public void AddToPower()
+    {
+        power++;
+    }
+}
