@@ -85,7 +85,7 @@ namespace UnityEngine
         }
 
         static List<MonoBehaviour> Scripts() =>
-            GameObject.all.Where(g => g.activeInHierarchy).SelectMany(g => g.components).OfType<MonoBehaviour>().Where(s => s.enabled).ToList();
+            Object.ActiveComponents().OfType<MonoBehaviour>().Where(s => s.enabled).ToList();
 
         // Runs the routine up to its next yield: null waits a frame, WaitForSeconds that long.
         internal static void Resume(IEnumerator routine)

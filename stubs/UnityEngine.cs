@@ -16,7 +16,10 @@ namespace UnityEngine
 
         // The first such component on an active object, or null.
         public static Object FindObjectOfType(Type type) =>
-            GameObject.all.Where(g => g.activeInHierarchy).SelectMany(g => g.components).FirstOrDefault(type.IsInstanceOfType);
+            ActiveComponents().FirstOrDefault(type.IsInstanceOfType);
+
+        internal static IEnumerable<Component> ActiveComponents() =>
+            GameObject.all.Where(g => g.activeInHierarchy).SelectMany(g => g.components);
 
         // A destroyed object compares equal to null.
         public static bool operator ==(Object a, Object b) =>
