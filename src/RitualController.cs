@@ -77,6 +77,8 @@ public class RitualController : SingletonComponent<RitualController>
         
 
         performingRitual = false;
+        // The next step must be divined anew, even one of the same type.
+        divined = false;
         currentInStage++;
         // When the last step of a stage is completed, play moves to the next stage, where there is
         // one, and its index resets to 0. After the final step, play stays on the last stage.
@@ -133,8 +135,13 @@ public class RitualController : SingletonComponent<RitualController>
         return null;
     }
 
+    /// <summary>
+    /// Returns NONE once the final step is completed.
+    /// </summary>
     public SeanceStepTypes GetCurrentRitual()
     {
+        if (currentInStage >= GetCurrentStage().Count)
+            return SeanceStepTypes.NONE;
         return GetCurrentStage()[currentInStage];
     }
 

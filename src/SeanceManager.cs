@@ -41,6 +41,9 @@ public class SeanceManager : SingletonComponent<SeanceManager>
 	
 	// Update is called once per frame
 	void Update () {
+        // After the final step there is nothing left to spell.
+        if (CurrentStep == SeanceStepTypes.NONE)
+            return;
 
         if (BoardZoomed && Input.GetKeyUp(KeyCode.Minus))
             GoToNext();

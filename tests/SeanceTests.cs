@@ -142,6 +142,17 @@ public class SeanceTests
         }
         Assert.Equal(new[] { (0, 0, 0), (0, 1, 1), (0, 2, 2), (1, 0, 3), (1, 1, 4), (2, 0, 5), (2, 1, 6) }, seen);
         Assert.Equal((2, 1, 6), (rituals.ritualStage, rituals.currentInStage, room.ghost.power));
+        Assert.Equal(SeanceStepTypes.NONE, room.seance.CurrentStep);
+
+        // A stage that begins with the step just completed has its card spelled again.
+        room = Play(SeanceStepTypes.SPEAK);
+        rituals = room.ritualController;
+        rituals.Stages[0].RemoveRange(1, 2);
+        rituals.Stages[1].Remove(SeanceStepTypes.SPEAK);
+        rituals.Stages[1].Insert(0, SeanceStepTypes.SPEAK);
+        Divine(room);
+        Engine.Frame(KeyCode.KeypadPlus);
+        Assert.Equal((1, 0, false), (rituals.ritualStage, rituals.currentInStage, rituals.divined));
     }
 
     [Fact]
