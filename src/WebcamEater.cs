@@ -6,6 +6,7 @@ using UnityEngine;
 public class WebcamEater : SingletonComponent<WebcamEater>
 {
     public bool hasWebCam = false;
+    WebCamTexture webcamTexture;
 
 	// Use this for initialization
 	void Start ()
@@ -14,7 +15,7 @@ public class WebcamEater : SingletonComponent<WebcamEater>
 
         if (devices.Length > 0)
         {
-            WebCamTexture webcamTexture = new WebCamTexture(devices[0].name);
+            webcamTexture = new WebCamTexture(devices[0].name);
             GetComponent<Renderer>().material.mainTexture = webcamTexture;
             webcamTexture.Play();
             hasWebCam = true;
@@ -24,5 +25,12 @@ public class WebcamEater : SingletonComponent<WebcamEater>
             // With no webcam the object hides itself, and hasWebCam stays false.
             gameObject.SetActive(false);
         }
+    }
+
+    // Releases the camera when the object is destroyed or the scene unloaded.
+    void OnDestroy ()
+    {
+        if (webcamTexture != null)
+            webcamTexture.Stop();
     }
 }

@@ -13,11 +13,12 @@ namespace UnityEngine
         static int frame;
         static List<(IEnumerator routine, int frame, float time)> waiting = new List<(IEnumerator, int, float)>();
 
-        // Loads a new, empty scene: every object is destroyed.
+        // Loads a new, empty scene: every object is destroyed, and its scripts get OnDestroy.
         public static void LoadScene()
         {
             foreach (var gameObject in GameObject.all)
             {
+                gameObject.components.OfType<MonoBehaviour>().ToList().ForEach(script => Send(script, "OnDestroy"));
                 gameObject.destroyed = true;
                 gameObject.components.ForEach(component => component.destroyed = true);
             }

@@ -226,6 +226,8 @@ namespace UnityEngine
         public WebCamTexture(string deviceName) => name = deviceName;
 
         public void Play() { }
+
+        public void Stop() { }
     }
 
     public struct WebCamDevice { public string name; }
