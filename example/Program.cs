@@ -34,9 +34,8 @@ for (string line; (line = Console.ReadLine()) != null;)
 void Show()
 {
     var rituals = room.ritualController;
-    var stage = rituals.Stages[rituals.ritualStage];
-    // After the final step, the current step lies past the end of the stage.
-    string step = rituals.currentInStage < stage.Count ? room.seance.stepNames[(int)stage[rituals.currentInStage] - 1] : "none, the ritual is done";
+    var current = rituals.GetCurrentRitual();
+    string step = current != SeanceStepTypes.NONE ? room.seance.stepNames[(int)current - 1] : "none, the ritual is done";
     Console.WriteLine($"-- {Time.time:0.00}s | stage {rituals.ritualStage} step {rituals.currentInStage}: {step}, divined {rituals.divined} | performingRitual {rituals.performingRitual} | ghost power {room.ghost.power}");
     if (room.seance.BoardZoomed)
         Console.WriteLine($"   board: spelled \"{room.seance.CompletionText.text}\", lit {room.LitLetter ?? "none"}");
