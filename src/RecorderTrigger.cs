@@ -7,9 +7,9 @@ public class RecorderTrigger : Clickable
     /// </summary>
     public override void ClickFunction()
     {
-        if (SingletonComponent<SeanceManager>.Instance.CurrentStep == SeanceStepTypes.SPEAK)
+        if (SeanceManager.Instance.CurrentStep == SeanceStepTypes.SPEAK)
         {
-            SingletonComponent<SeanceManager>.Instance.PrepSpeak();
+            SeanceManager.Instance.PrepSpeak();
         }
     }
 }

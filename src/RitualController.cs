@@ -88,15 +88,15 @@ public class RitualController : SingletonComponent<RitualController>
             currentInStage = 0;
         }
 
-        SingletonComponent<GhostController>.Instance.AddToPower();
+        GhostController.Instance.AddToPower();
 
         // Stops the SPEAK step from staying active, so it is not completed again on the next
         // frame.
-        SingletonComponent<MicrophoneRecord>.Instance.recorder.active = false;
+        MicrophoneRecord.Instance.recorder.active = false;
 
-        SingletonComponent<EffectsManager>.Instance.goodSound.Play();
-        SingletonComponent<MusicManager>.Instance.FadeAllOut();
-        SingletonComponent<MusicManager>.Instance.MusicCalm(1f);
+        EffectsManager.Instance.goodSound.Play();
+        MusicManager.Instance.FadeAllOut();
+        MusicManager.Instance.MusicCalm(1f);
     }
 
     // Update is called once per frame

@@ -88,12 +88,12 @@ public class SeanceManager : SingletonComponent<SeanceManager>
         card.transform.rotation = Quaternion.Euler(new Vector3(0, 0, 0));
 
         // An inverted step shows the card upside down.
-        if (SingletonComponent<RitualController>.Instance.GetCurrentStageInverted()[SingletonComponent<RitualController>.Instance.currentInStage])
+        if (RitualController.Instance.GetCurrentStageInverted()[RitualController.Instance.currentInStage])
             card.transform.Rotate(new Vector3(0, 0, 180));
 
-        SingletonComponent<EffectsManager>.Instance.CuriousSound.Play();
-        SingletonComponent<MusicManager>.Instance.FadeAllOut();
-        SingletonComponent<MusicManager>.Instance.MusicCalm(1f);
+        EffectsManager.Instance.CuriousSound.Play();
+        MusicManager.Instance.FadeAllOut();
+        MusicManager.Instance.MusicCalm(1f);
 
         // The card stays visible for 9 seconds.
         Invoke("DisableCard", 9f);
@@ -119,7 +119,7 @@ public class SeanceManager : SingletonComponent<SeanceManager>
         float initialNoise = vhs.tapeNoiseTH;
         float initialSpeed = vhs.tapeNoiseSpeed;
 
-        var asource = SingletonComponent<CreepySoundManager>.Instance.PlayVHSNoises(UnityEngine.Random.Range(-1f, 1f), UnityEngine.Random.Range(0.5f, 0.8f));
+        var asource = CreepySoundManager.Instance.PlayVHSNoises(UnityEngine.Random.Range(-1f, 1f), UnityEngine.Random.Range(0.5f, 0.8f));
 
         while (timer <= 2f)
         {
@@ -162,7 +162,7 @@ public class SeanceManager : SingletonComponent<SeanceManager>
 
         List<string> words = sentence.Split(' ').ToList<string>();
         // On an inverted step the words are shuffled, so players read the phrase scrambled.
-        if (SingletonComponent<RitualController>.Instance.GetCurrentStageInverted()[SingletonComponent<RitualController>.Instance.currentInStage])
+        if (RitualController.Instance.GetCurrentStageInverted()[RitualController.Instance.currentInStage])
             words.Shuffle();
         
 
@@ -171,8 +171,8 @@ public class SeanceManager : SingletonComponent<SeanceManager>
         // The 8-second display matches the 8-second recording below.
         playerTexter.ShowText("PLAYER " + (whichPlayer + 1), newSentence, 8f, 2.5f);
 
-        SingletonComponent<CreepySoundManager>.Instance.PlayCreepyActionNoise(UnityEngine.Random.Range(-1f, 1f), UnityEngine.Random.Range(0.5f, 0.8f));
-        SingletonComponent<MicrophoneRecord>.Instance.StartRecording(8);
+        CreepySoundManager.Instance.PlayCreepyActionNoise(UnityEngine.Random.Range(-1f, 1f), UnityEngine.Random.Range(0.5f, 0.8f));
+        MicrophoneRecord.Instance.StartRecording(8);
         
     }
 
@@ -223,7 +223,7 @@ public class SeanceManager : SingletonComponent<SeanceManager>
 
     public void ZoomBoard()
     {
-        SingletonComponent<CreepySoundManager>.Instance.PlayCreepyActionNoise(UnityEngine.Random.Range(-1f, 1f), UnityEngine.Random.Range(0.2f, 0.3f));
+        CreepySoundManager.Instance.PlayCreepyActionNoise(UnityEngine.Random.Range(-1f, 1f), UnityEngine.Random.Range(0.2f, 0.3f));
 
         glowBoard.GetComponent<CanvasGroup>().alpha = 0f;
         CloseupView.SetActive(true);
@@ -244,7 +244,7 @@ public class SeanceManager : SingletonComponent<SeanceManager>
 
     public void UnzoomBoard()
     {
-        SingletonComponent<CreepySoundManager>.Instance.PlayCreepyActionNoise(UnityEngine.Random.Range(-1f, 1f), UnityEngine.Random.Range(0.2f, 0.3f));
+        CreepySoundManager.Instance.PlayCreepyActionNoise(UnityEngine.Random.Range(-1f, 1f), UnityEngine.Random.Range(0.2f, 0.3f));
 
         CloseupView.SetActive(false);
         BoardZoomed = false;
