@@ -160,7 +160,7 @@ public class SeanceManager : SingletonComponent<SeanceManager>
 
         string sentence = randomText[randomTextIndex];
 
-        List<string> words = sentence.Split(' ').ToList<string>();
+        List<string> words = sentence.Split(' ').ToList();
         // On an inverted step the words are shuffled, so players read the phrase scrambled.
         if (RitualController.Instance.GetCurrentStageInverted()[RitualController.Instance.currentInStage])
             words.Shuffle();
